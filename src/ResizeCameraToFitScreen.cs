@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ResizeCameraToFitScreen : MonoBehaviour
+{
+	public Transform target;
+
+	public float margin;
+
+	void Start()
+	{
+		var bounds = target.GetComponent<SpriteRenderer>(); 
+		// Fits the target's width to the screen, with a margin of 0 giving half the width in
+		// height units for the aspect ratio.
+		Camera.main.orthographicSize = System.Convert.ToSingle(bounds.bounds.size.x * Screen.height / Screen.width * (0.5 + margin));
+	}
+}

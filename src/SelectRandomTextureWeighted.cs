@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class SelectRandomTextureWeighted : MonoBehaviour {
+
+	public Sprite[] spriteList;
+	public float decrementFactor;
+
+	/// <summary>
+	/// Static, so the weights are shared by every instance and kept between scenes until
+	/// ResetWeight.
+	/// </summary>
+	static WeightedProbability wp;
+
+	// Use this for initialization
+	void Start () {
+		SpriteRenderer renderer = GetComponent<SpriteRenderer> ();
+		if (wp == null) {
+			wp = new WeightedProbability (spriteList.Length, decrementFactor);
+		}
+		if (renderer != null) {
+			int i = wp.GetRandomIndex();
+			// The fallback index excludes the last sprite, because the int version of Random.Range
+			// does not include its upper bound.
+			renderer.sprite = spriteList [i > -1 ? i : Random.Range(0, spriteList.Length - 1)];
+		} else {
+			Debug.Log ("Sprite renderer null!");
+		}
+	}
+
+	public static void ResetWeight() {
+		if (wp == null) {
+			return;
+		}
+		wp.Restart ();
+	}
+}
