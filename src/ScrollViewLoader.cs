@@ -94,7 +94,7 @@ public class ScrollViewLoader : MonoBehaviour {
 
 	void load() {
 		Debug.Log ("Started net thread");
-		FirebaseApp.DefaultInstance.SetEditorDatabaseUrl("https://highscores-db.example/");
+		FirebaseApp.DefaultInstance.SetEditorDatabaseUrl("https://game-database.example/");
 		DatabaseReference reference = FirebaseDatabase.DefaultInstance.RootReference.Database.GetReference("SpaceBallsWars").Child("Highscores");
 		// This callback runs off the main thread, so it only fills plain fields, and Update turns
 		// them into UI objects.
