@@ -19,9 +19,9 @@ public class SelectRandomTextureWeighted : MonoBehaviour {
 		}
 		if (renderer != null) {
 			int i = wp.GetRandomIndex();
-			// The fallback index excludes the last sprite, because the int version of Random.Range
-			// does not include its upper bound.
-			renderer.sprite = spriteList [i > -1 ? i : Random.Range(0, spriteList.Length - 1)];
+			// The int version of Random.Range excludes its upper bound, so the fallback can pick
+			// every sprite.
+			renderer.sprite = spriteList [i > -1 ? i : Random.Range(0, spriteList.Length)];
 		} else {
 			Debug.Log ("Sprite renderer null!");
 		}
