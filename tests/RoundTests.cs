@@ -1,7 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class RoundTests : Stage
 {
@@ -91,5 +94,86 @@ public class RoundTests : Stage
         Host.Run(2.5f);
         Assert.Equal("0:00", round.player.timeDisplay.text);
         Assert.True(round.presenter.isGameFinished);
+    }
+
+    [Fact]
+    public void MeteorsForTheLevel()
+    {
+        // The first run stores Level 0 and spawns one meteor at base speed, inside the field.
+        Host.Frame();
+        Assert.True(PlayerPrefs.HasKey("Level"));
+        GameObject meteor = Host.world.Single(go => go.name == "Meteor(Clone)");
+        RetainConstantInertia inertia = meteor.GetComponent<RetainConstantInertia>();
+        Assert.Equal(2, inertia.magnitude);
+        Assert.InRange(meteor.transform.position.x, -4.5f, 4.5f);
+        Assert.InRange(meteor.transform.position.y, -8, 8);
+        Assert.Equal(90, meteor.GetComponent<Rigidbody2D>().angularVelocity);
+
+        // A bounce that slowed it down restores its speed.
+        inertia.maxOffset = 0;
+        meteor.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -0.1f);
+        Host.Separate(meteor, GameObject.Find("Field"));
+        Assert.Equal(-2, meteor.GetComponent<Rigidbody2D>().velocity.y, 4);
+
+        // Counts wrap past the array's end and speed compounds per level, up to stopIncreasingSpeedAt;
+        // a count of zero still spawns one.
+        float[] faster = Spawn(4, 1, 2, 3);
+        Assert.Equal(2, faster.Length);
+        Assert.All(faster, m => Assert.Equal(2 * Math.Pow(1.05, 4), m, 4));
+        float[] capped = Spawn(30, 0);
+        Assert.Equal(2 * Math.Pow(1.05, 5), Assert.Single(capped), 4);
+    }
+
+    static float[] Spawn(int level, params int[] counts)
+    {
+        Host.Reset();
+        PlayerPrefs.SetInt("Level", level);
+        new Round();
+        SpawnFromPrefab spawner = (SpawnFromPrefab)Object.FindObjectOfType(typeof(SpawnFromPrefab));
+        spawner.numMeteorsPerLevel = counts;
+        spawner.stopIncreasingSpeedAt = 5;
+        Host.Frame();
+        return Host.world.Where(go => go.name == "Meteor(Clone)").Select(go => go.GetComponent<RetainConstantInertia>().magnitude).ToArray();
+    }
+
+    [Fact]
+    public void EndOfRound()
+    {
+        Presenter presenter = round.presenter;
+        // Back in the app mid-round, time stays frozen until resume.
+        Host.Pause(true);
+        Host.Pause(false);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(round.resume.resButton.activeSelf);
+        round.resume.resume();
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(round.resume.resButton.activeSelf);
+
+        // Each loss takes one retry; when they are used up the continue button and count hide.
+        foreach (string left in new[] { "2x ", "1x " }) {
+            presenter.Loose("");
+            Host.Frame();
+            Assert.Equal(left, presenter.retryDisplay.text);
+            Assert.True(presenter.buttonLoose.gameObject.activeSelf);
+        }
+        Assert.Equal("You lost\n", presenter.text.text);
+        Assert.True(presenter.leaderboard.activeSelf && presenter.buttonBack.gameObject.activeSelf);
+        Assert.Same(presenter.looseEffect, presenter.GetComponent<AudioSource>().clip);
+        presenter.Loose("");
+        Host.Frame();
+        Assert.False(presenter.buttonLoose.gameObject.activeSelf || presenter.retryDisplay.gameObject.activeSelf);
+
+        // A win resets the budget and offers the next level.
+        PlayerPrefs.SetInt("Level", 3);
+        presenter.Win("120");
+        Assert.Equal("You win\nscore: 120", presenter.textShadow.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("Retries"));
+        Assert.Equal("Continue to level 5", presenter.buttonWin.GetComponentInChildren<Text>().text);
+        Assert.True(presenter.GetComponent<AudioSource>().isPlaying);
+        Assert.Same(presenter.winEffect, presenter.GetComponent<AudioSource>().clip);
+
+        // After the round ended, coming back leaves the resume button hidden.
+        Host.Pause(false);
+        Assert.False(round.resume.resButton.activeSelf);
     }
 }

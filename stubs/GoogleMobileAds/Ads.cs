@@ -50,7 +50,7 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        internal static int made;
+        internal static BannerView last;
         internal bool shown;
         bool destroyed;
 
@@ -58,7 +58,7 @@ namespace GoogleMobileAds.Api
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            made++;
+            last = this;
         }
 
         /// <summary>
