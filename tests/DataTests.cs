@@ -23,8 +23,9 @@ public class DataTests : Stage
         Assert.Equal(0, data.data.score);
         Assert.Empty(Scores());
 
+        // Quitting writes the file; loading reads it back.
         data.data.score = 500;
-        Assert.True(data.Save(false));
+        Host.Quit();
         data.data.score = 0;
         Assert.True(data.Load());
         Assert.Equal(500, data.data.score);

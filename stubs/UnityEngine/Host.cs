@@ -16,7 +16,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float Step = 1 / 60f;
+        const float Step = 1 / 60f;
 
         /// <summary>
         /// What builds each scene's objects when SceneManager loads it, by scene name.
