@@ -24,9 +24,9 @@ public static class Program
         for (int i = 0; i < args.Length && !round.presenter.isGameFinished; i++) {
             string[] ball = args[i].Split(',');
             Host.Press(float.Parse(ball[0], CultureInfo.InvariantCulture), float.Parse(ball[1], CultureInfo.InvariantCulture));
-            Host.Run(float.Parse(ball[2], CultureInfo.InvariantCulture));
+            Play(round, float.Parse(ball[2], CultureInfo.InvariantCulture));
             Host.Release();
-            Host.Run(0.1f);
+            Play(round, 0.1f);
             Console.WriteLine("ball " + (i + 1) + ": balls left " + round.player.ballCounter.text + ", time " + round.player.timeDisplay.text
                 + ", progress " + round.player.progressMeter.text);
         }
@@ -34,10 +34,11 @@ public static class Program
             Host.Frame();
         }
         Console.WriteLine(round.presenter.text.text);
-        // The board loads over the (stand-in) network: frames at the player's pace until it is placed.
-        for (int waited = 0; waited < 500 && round.board.netStatusDisplay.activeSelf; waited++) {
+        // The board loads over the (stand-in) network, while the score is uploaded: from here on the
+        // frames come at the player's pace, until the board is placed.
+        for (int waited = 0; waited < 300 && round.board.netStatusDisplay.activeSelf; waited++) {
+            Thread.Sleep(16);
             Host.Frame();
-            Thread.Sleep(10);
         }
         Console.WriteLine("Leaderboard:");
         Text rank = null;
@@ -51,6 +52,16 @@ public static class Program
             }
         }
         return 0;
+    }
+
+    /// <summary>
+    /// Frames for that many seconds of game time, or until the round ends.
+    /// </summary>
+    static void Play(Round round, float seconds)
+    {
+        for (int frames = (int)Math.Round(seconds * 60); frames > 0 && !round.presenter.isGameFinished; frames--) {
+            Host.Frame();
+        }
     }
 }
 
