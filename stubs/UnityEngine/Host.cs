@@ -163,16 +163,12 @@ namespace UnityEngine
         /// </summary>
         public static void Pause(bool paused)
         {
-            foreach (MonoBehaviour b in Behaviours()) {
-                Send(b, "OnApplicationPause", paused);
-            }
+            SendAll("OnApplicationPause", paused);
         }
 
         public static void Quit()
         {
-            foreach (MonoBehaviour b in Behaviours()) {
-                Send(b, "OnApplicationQuit");
-            }
+            SendAll("OnApplicationQuit");
         }
 
         internal static Scene SceneNamed(string name)
@@ -194,6 +190,13 @@ namespace UnityEngine
             } catch (TargetInvocationException e) {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
+            }
+        }
+
+        static void SendAll(string message, params object[] args)
+        {
+            foreach (MonoBehaviour b in Behaviours()) {
+                Send(b, message, args);
             }
         }
 
@@ -231,9 +234,7 @@ namespace UnityEngine
                 }
             }
             scene = SceneNamed(name);
-            foreach (MonoBehaviour b in Behaviours()) {
-                Send(b, "OnLevelWasLoaded", scene.buildIndex);
-            }
+            SendAll("OnLevelWasLoaded", scene.buildIndex);
             if (scenes.ContainsKey(name)) {
                 scenes[name]();
             }
