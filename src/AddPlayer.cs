@@ -33,6 +33,10 @@ public class AddPlayer : MonoBehaviour {
     // Use this for initialization
     void Start () {
     	vidView = RewardBasedVideoAd.Instance;
+        vidView.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        vidView.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        vidView.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+        vidView.OnAdClosed += HandleRewardBasedVideoClosed;
         // A ';' typed in the inspector text becomes a line break, e.g. "Watch;to continue" shows
         // on two lines.
         regularText = regularText.Replace(";", Environment.NewLine);
@@ -51,8 +55,8 @@ public class AddPlayer : MonoBehaviour {
                 // Shows the video only after a load attempt has finished, and only once until the
                 // state is reset.
                 if(tried && rewarding == false) {
-                	rewarding = true;
                 	if(vidView.IsLoaded()) {
+                	    rewarding = true;
                 	    vidView.Show();
                 	}
                     Debug.Log("Showing");
@@ -81,10 +85,6 @@ public class AddPlayer : MonoBehaviour {
                     Debug.Log("Requesting ad load");
                     AdRequest request = new AdRequest.Builder().Build();
                     vidView.LoadAd(request, pubId);
-                    vidView.OnAdRewarded += HandleRewardBasedVideoRewarded;
-                    vidView.OnAdLoaded += HandleRewardBasedVideoLoaded;
-                    vidView.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
-                    vidView.OnAdClosed += HandleRewardBasedVideoClosed;
                     loading = true;
                 }
                 // Stays on the loading text until the loaded or failed event sets tried.
@@ -110,6 +110,14 @@ public class AddPlayer : MonoBehaviour {
         }
     }
 
+    // The ad singleton outlives the scene, so a destroyed player must stop receiving its events.
+    void OnDestroy() {
+        vidView.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        vidView.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        vidView.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        vidView.OnAdClosed -= HandleRewardBasedVideoClosed;
+    }
+
     public void GoToSceneAfter() {
         SceneManager.LoadScene(goToSceneAfter);
     }
@@ -128,12 +136,15 @@ public class AddPlayer : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any failure message containing "fill" counts as no fill. tried is set on failure too, so the
-    /// button leaves the loading text.
+    /// Any failure message containing "fill" counts as no fill; any other failure lets Update request
+    /// a new load. tried is set on failure too, so the button leaves the loading text.
     /// </summary>
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
         Debug.Log("HandleRewardBasedVideoFailedToLoad event received with message: " + args.Message);
         noFill = args.Message.Contains("fill");
+        if(!noFill) {
+            loading = false;
+        }
         tried = true;
     }
 

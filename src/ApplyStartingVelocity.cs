@@ -13,7 +13,8 @@ public class ApplyStartingVelocity : MonoBehaviour {
             // Without a Rigidbody2D nothing happens.
             if (randomize)
             {
-                rb.velocity = new Vector2(Mathf.Cos(Random.Range(0.0f, 360.0f)), Mathf.Sin(Random.Range(0.0f, 360.0f))) * randomMagnitude;
+                float angle = Random.Range(0.0f, 360.0f);
+                rb.velocity = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * randomMagnitude;
             }
             else
             {

@@ -54,8 +54,9 @@ public class GlobalData : MonoBehaviour {
         FileStream fs = File.OpenRead(Application.persistentDataPath + "/" + saveName + ".ixvorio");
         if(fs.CanRead){
           StreamReader sr = new StreamReader(fs);
-          _data = JsonUtility.FromJson<Data>(sr.ReadToEnd());
+          string json = sr.ReadToEnd();
           sr.Close();
+          _data = JsonUtility.FromJson<Data>(json);
           Debug.Log("Loaded score");
         }
 

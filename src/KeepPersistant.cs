@@ -26,7 +26,8 @@ public class KeepPersistant : MonoBehaviour {
 
   void Start () {
     if(useObjectHash){
-      uniqueId = this.gameObject.GetHashCode().ToString();
+      // The name's hash, as the same object's copy in a reloaded scene has a new instance.
+      uniqueId = this.gameObject.name.GetHashCode().ToString();
     }else if(uniqueId.Length == 0){
       // Int Range excludes max, so this gives 0 to 9 characters and the id can still be empty.
       uniqueId = GetRandom(0, 10);

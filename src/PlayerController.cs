@@ -68,7 +68,8 @@ public class PlayerController : MonoBehaviour {
 		if (Time.timeScale > 0) {
 			//#handle timer
 			if (secondCountdown > 1) {
-				secondCountdown = 0;
+				// The overshoot and this frame's time carry over into the next second.
+				secondCountdown += Time.deltaTime - 1;
 				countdown++;
 			} else {
 				secondCountdown += Time.deltaTime;

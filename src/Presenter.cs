@@ -25,10 +25,11 @@ public class Presenter : MonoBehaviour {
 		if (!this.gameObject.activeSelf) {
 			return;
 		}
-		// Runs every frame while active, and hides the retry button once all retries are used.
+		// Runs every frame while active, and hides the retry button once more retries are used than
+		// maxRetries, which a video closed without reward on the last retry does.
 		int remainingRetries = maxRetries - PlayerPrefs.GetInt ("Retries");
 		Debug.Log ("Mohhhhh: " + PlayerPrefs.GetInt ("Retries") + " o: " + remainingRetries);
-		if (remainingRetries > 0) {
+		if (remainingRetries >= 0) {
 			retryDisplay.text = remainingRetries + "x ";
 		} else {
 			retryDisplay.gameObject.SetActive (false);

@@ -7,8 +7,6 @@ public class SelectRandomTexture : MonoBehaviour {
 	void Start () {
 		SpriteRenderer renderer = GetComponent<SpriteRenderer> (); 
 		if (renderer != null) {
-			// Seeding with whole seconds gives objects made in the same second the same sprite.
-			Random.InitState ((int) Time.time);
 			// The int version of Random.Range excludes the upper bound, so every index can be
 			// picked.
 			renderer.sprite = spriteList [Random.Range(0, spriteList.Length)];

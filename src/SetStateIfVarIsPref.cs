@@ -50,8 +50,9 @@ public class SetStateIfVarIsPref : MonoBehaviour
 
     void Update()
     {
-        // Acts only while the state differs from the target, so the change happens once.
-        if (objToSet.activeSelf != to) {
+        // Acts only while the state differs from the target, so the change happens once, and not
+        // when Start found no value.
+        if (thing != null && objToSet.activeSelf != to) {
             if (!(ignoreIfVarZero && thing.Equals(0))) {
                 // A missing pref reads as 0, and only a boxed int can equal it. invert sets the
                 // state on a mismatch instead.

@@ -15,8 +15,12 @@ public class ToggleContainer : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// Every toggle starts checked, whatever is saved.
-		this.GetComponent<Toggle>().isOn = true;
+		// A missing preference is stored with the initial value, so that ToggleMethods saves later
+		// changes; the toggle shows what is saved.
+		if (!PlayerPrefs.HasKey(_pref)) {
+			PlayerPrefs.SetInt(_pref, initalValue);
+		}
+		this.GetComponent<Toggle>().isOn = PlayerPrefs.GetInt(_pref) == 1;
 	}
 
 	public string property { get { return _pref; } }

@@ -73,9 +73,38 @@ public class AdTests : Stage
         Host.Frame();
         Assert.Equal("Loading", label.text);
         Host.Run(0.1f);
+        Assert.Equal(2, Loads());
 
         video.WatchAddToReplay();
         Assert.False(Continued());
+        Host.Run(0.1f);
+        Assert.True(Continued());
+
+        // Each load reaches the player once, and none reaches it once its scene is gone.
+        RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), "");
+        Host.Run(0.1f);
+        Assert.Equal(2, Loads());
+
+        int Loads()
+        {
+            return log.ToString().Split("HandleRewardBasedVideoLoaded event received").Length - 1;
+        }
+    }
+
+    [Fact]
+    public void LoadFailedOfflineLoadsAgain()
+    {
+        // The network drops before the video arrives; once back, a new load is asked for, and a tap
+        // before it arrives leaves the button working.
+        AddPlayer video = Lose();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Host.Frame();
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Host.Frame();
+        video.WatchAddToReplay();
+        Host.Run(0.1f);
+        Assert.False(Continued());
+        video.WatchAddToReplay();
         Host.Run(0.1f);
         Assert.True(Continued());
     }

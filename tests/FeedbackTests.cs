@@ -59,8 +59,10 @@ public class FeedbackTests : Stage
         SelectRandomTextureWeighted.ResetWeight();
         Assert.Equal(3, Enumerable.Range(0, 3).Select(_ => Pick()).Distinct().Count());
 
-        SelectRandomTexture plain = Add<SpriteRenderer>().gameObject.AddComponent<SelectRandomTexture>();
-        plain.spriteList = sprites;
+        SpriteRenderer[] plain = Enumerable.Range(0, 20).Select(_ => Add<SpriteRenderer>()).ToArray();
+        foreach (SpriteRenderer renderer in plain) {
+            renderer.gameObject.AddComponent<SelectRandomTexture>().spriteList = sprites;
+        }
         PicCycler cycler = Add<PicCycler>();
         Image image = cycler.gameObject.AddComponent<Image>();
         cycler.imgs = new Texture[] { new Texture2D(), new Texture2D(), new Texture2D() };
@@ -74,7 +76,9 @@ public class FeedbackTests : Stage
         fit.target = background.transform;
         fit.margin = 0.1f;
         Host.Frame();
-        Assert.Contains(plain.GetComponent<SpriteRenderer>().sprite, sprites);
+        // Objects made in the same second still pick apart, each from the list.
+        Assert.All(plain, renderer => Assert.Contains(renderer.sprite, sprites));
+        Assert.True(plain.Select(renderer => renderer.sprite).Distinct().Count() > 1);
         Assert.Equal((5.625f, 10f), (background.transform.localScale.x, background.transform.localScale.y));
         Assert.Equal(FilterMode.Point, sprites[0].texture.filterMode);
         Assert.Equal(6, Camera.main.orthographicSize, 4);

@@ -81,6 +81,11 @@ public class MenuTests : Stage
         ToggleContainer music = Add<ToggleContainer>("Music");
         Toggle toggle = music.gameObject.AddComponent<Toggle>();
         music._pref = "Music";
+        music.initalValue = 1;
+        ToggleContainer hints = Add<ToggleContainer>("Hints");
+        Toggle hintsToggle = hints.gameObject.AddComponent<Toggle>();
+        hints._pref = "Hints";
+        PlayerPrefs.SetInt("Hints", 0);
         ToggleMethods methods = Add<ToggleMethods>();
         Host.Frame();
         Assert.Same(off, image.sprite);
@@ -91,15 +96,17 @@ public class MenuTests : Stage
         Assert.False(PlayerPrefs.HasKey("Vibrate"));
         Assert.Same(off, image.sprite);
 
-        // A toggle writes 1 or 0, only into a key that exists.
-        methods.setProperty(music);
-        Assert.False(PlayerPrefs.HasKey("Music"));
-        PlayerPrefs.SetInt("Music", 5);
-        methods.setProperty(music);
+        // A toggle shows what is saved, or stores its initial value; it writes 1 or 0, only into a
+        // key that exists.
+        Assert.False(hintsToggle.isOn);
+        Assert.True(toggle.isOn);
         Assert.Equal(1, PlayerPrefs.GetInt("Music"));
         toggle.isOn = false;
         methods.setProperty(music);
         Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+        PlayerPrefs.DeleteKey("Music");
+        methods.setProperty(music);
+        Assert.False(PlayerPrefs.HasKey("Music"));
     }
 
     [Fact]
@@ -201,10 +208,11 @@ public class MenuTests : Stage
             KeepPersistant shop = Add<KeepPersistant>("Shop");
             shop.uniqueId = "shop";
             shop.sceneName = "Game";
+            Add<KeepPersistant>("Score").useObjectHash = true;
         };
         SceneManager.LoadScene("Menu");
         Host.Run(0.1f);
-        GameObject music = GameObject.Find("Music"), intro = GameObject.Find("Intro"), shop = GameObject.Find("Shop");
+        GameObject music = GameObject.Find("Music"), intro = GameObject.Find("Intro"), shop = GameObject.Find("Shop"), score = GameObject.Find("Score");
 
         // Reloaded: the later copy of an id goes, unless the first one ends on repeat.
         SceneManager.LoadScene("Menu");
@@ -212,6 +220,7 @@ public class MenuTests : Stage
         Assert.Same(music, Host.world.Single(go => go.name == "Music"));
         Assert.NotSame(intro, Host.world.Single(go => go.name == "Intro"));
         Assert.Same(shop, Host.world.Single(go => go.name == "Shop"));
+        Assert.Same(score, Host.world.Single(go => go.name == "Score"));
 
         SceneManager.LoadScene("Game");
         Host.Run(0.1f);

@@ -115,6 +115,14 @@ public class RoundTests : Stage
         Host.Separate(meteor, GameObject.Find("Field"));
         Assert.Equal(-2, meteor.GetComponent<Rigidbody2D>().velocity.y, 4);
 
+        // A random starting velocity alone keeps its speed, whatever the direction.
+        ApplyStartingVelocity thrown = Add<Rigidbody2D>().gameObject.AddComponent<ApplyStartingVelocity>();
+        thrown.randomize = true;
+        thrown.randomMagnitude = 3;
+        Host.Frame();
+        Vector2 velocity = thrown.GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal(3, Math.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y), 4);
+
         // Counts wrap past the array's end and speed compounds per level, up to stopIncreasingSpeedAt;
         // a count of zero still spawns one.
         float[] faster = Spawn(4, 1, 2, 3);
@@ -149,8 +157,8 @@ public class RoundTests : Stage
         Assert.Equal(1, Time.timeScale);
         Assert.False(round.resume.resButton.activeSelf);
 
-        // Each loss takes one retry; when they are used up the continue button and count hide.
-        foreach (string left in new[] { "2x ", "1x " }) {
+        // Each loss takes one retry, the last one too; when they are used up the continue button hides.
+        foreach (string left in new[] { "2x ", "1x ", "0x " }) {
             presenter.Loose("");
             Host.Frame();
             Assert.Equal(left, presenter.retryDisplay.text);
@@ -161,7 +169,7 @@ public class RoundTests : Stage
         Assert.Same(presenter.looseEffect, presenter.GetComponent<AudioSource>().clip);
         presenter.Loose("");
         Host.Frame();
-        Assert.False(presenter.buttonLoose.gameObject.activeSelf || presenter.retryDisplay.gameObject.activeSelf);
+        Assert.False(presenter.buttonLoose.gameObject.activeSelf);
 
         // A win resets the budget and offers the next level.
         PlayerPrefs.SetInt("Level", 3);

@@ -1,6 +1,6 @@
 // A plain stand-in for the Google Mobile Ads plugin (the part that src/GoogleMobileAds does not
-// hold). No ad service is reached: a load fills unless the device is offline, and every result
-// arrives as an event on the main thread in a later frame.
+// hold). No ad service is reached: a load fills unless the device is offline when its result
+// arrives, as an event on the main thread in a later frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -66,9 +66,8 @@ namespace GoogleMobileAds.Api
         /// </summary>
         public void LoadAd(AdRequest request)
         {
-            bool offline = Application.internetReachability == NetworkReachability.NotReachable;
             AdEvents.Later(() => {
-                if (offline) {
+                if (Application.internetReachability == NetworkReachability.NotReachable) {
                     OnAdFailedToLoad?.Invoke(this, AdEvents.NetworkError());
                 } else {
                     shown = !destroyed;
@@ -109,9 +108,8 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            bool offline = Application.internetReachability == NetworkReachability.NotReachable;
             AdEvents.Later(() => {
-                if (offline) {
+                if (Application.internetReachability == NetworkReachability.NotReachable) {
                     OnAdFailedToLoad?.Invoke(this, AdEvents.NetworkError());
                 } else {
                     loaded = true;

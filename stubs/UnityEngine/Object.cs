@@ -241,6 +241,17 @@ namespace UnityEngine
     {
         internal bool started;
 
+        /// <summary>
+        /// A behaviour that has started gets OnDestroy once, as it goes.
+        /// </summary>
+        internal override void Kill()
+        {
+            if (started && !destroyed) {
+                Host.Send(this, "OnDestroy");
+            }
+            base.Kill();
+        }
+
         public void StartCoroutine(string methodName)
         {
             Host.Routine routine = new Host.Routine(this, methodName, (System.Collections.IEnumerator)Host.Send(this, methodName));
