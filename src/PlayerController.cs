@@ -138,7 +138,7 @@ public class PlayerController : MonoBehaviour {
 			// # ball placing and growth if collides
 			if (Input.GetMouseButtonDown (0)) {
 				//prefab setup
-				current = (GameObject)Object.Instantiate (prefabBall);
+				current = Object.Instantiate (prefabBall);
 				Vector3 loc = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				loc.z = 1;
 				current.transform.position = loc;

@@ -75,10 +75,10 @@ public class ScrollViewLoader : MonoBehaviour {
 				StopCoroutine ("PlaceIntoBoard");
 				yield break;
 			}
-			GameObject go = (GameObject)Object.Instantiate (scrollTextPrefab);
+			GameObject go = Object.Instantiate (scrollTextPrefab);
 			go.transform.SetParent (transform);
 			go.GetComponent<Text> ().text = j.ToString() + ". ";
-			GameObject _go = (GameObject)Object.Instantiate (scrollTextPrefab);
+			GameObject _go = Object.Instantiate (scrollTextPrefab);
 			_go.transform.SetParent (transform);
 			_go.GetComponent<Text> ().text = scores [j - 1];
 			if (j == myScorePosition) {
