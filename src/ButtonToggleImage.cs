@@ -17,7 +17,7 @@ public class ButtonToggleImage : MonoBehaviour {
     public void Start()
     {
         // Reading the key on start keeps the image in step with changes made elsewhere.
-        _isSet = PlayerPrefs.HasKey(saveToPref) ? true : false;
+        _isSet = PlayerPrefs.HasKey(saveToPref);
         RefreshImage();
     }
 

@@ -193,7 +193,7 @@ public class PlayerController : MonoBehaviour {
 						current.transform.position = position;
 						current.transform.localScale = Vector2.one * currentScale;
 						//after max scale limit is reached then release the ball
-						release = increase ? false : true;
+						release = !increase;
 					} 
 					if (Input.GetMouseButtonUp (0)) {
 						//release
