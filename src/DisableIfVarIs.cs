@@ -20,21 +20,21 @@ public class DisableIfVarIs : MonoBehaviour
         }
         if (obj != null)
         {
-            object tempMember;
-            object tempProp;
+            object prop;
+            object field;
             object nextObj = obj;
             for(int i = 0; i < varNames.Length; i++)
             {
                 // Each name walks one level deeper. A property wins over a field with the same
                 // name.
-                tempMember = nextObj.GetType().GetProperty(varNames[i]);
-                tempProp = nextObj.GetType().GetField(varNames[i]);
-                if (tempMember == null && tempProp == null)
+                prop = nextObj.GetType().GetProperty(varNames[i]);
+                field = nextObj.GetType().GetField(varNames[i]);
+                if (prop == null && field == null)
                 {
                     Debug.Log("No field or property with name " + varNames[i] + " in object " + nextObj + " was found");
                     return;
                 }
-                nextObj = tempMember == null ? nextObj.GetType().GetField(varNames[i]).GetValue(nextObj) : nextObj.GetType().GetProperty(varNames[i]).GetValue(nextObj, null);
+                nextObj = prop == null ? nextObj.GetType().GetField(varNames[i]).GetValue(nextObj) : nextObj.GetType().GetProperty(varNames[i]).GetValue(nextObj, null);
             }
             // val is boxed as an int, so this matches only when the final member is an int of
             // equal value.
