@@ -106,14 +106,14 @@ public class ScrollViewLoader : MonoBehaviour {
 			else if (task.IsCompleted) {
 				DataSnapshot snapshot = task.Result;
 
-				int GObjCount = 1;
+				int position = 1;
 				//ovdej da uzemam scores vo obraten red
 				foreach ( DataSnapshot child in snapshot.Children.Reverse()) {
 					scores.Add(child.Value.ToString());
 					if (child.Key.Equals(dat.data.scoreID)) {
-						myScorePosition = GObjCount;
+						myScorePosition = position;
 					}
-					GObjCount++;
+					position++;
 				}
 				// Set last so that Update never reads a half-filled list.
 				scoresLoaded = true;
@@ -130,9 +130,9 @@ public class ScrollViewLoader : MonoBehaviour {
 	}
 
 	void move() {
-		RectTransform x = GetComponent<RectTransform> ();
-		x.anchoredPosition = new Vector2 (x.anchoredPosition.x,
-			vert.transform.InverseTransformPoint (x.transform.position).y - 
+		RectTransform rectTransform = GetComponent<RectTransform> ();
+		rectTransform.anchoredPosition = new Vector2 (rectTransform.anchoredPosition.x,
+			vert.transform.InverseTransformPoint (rectTransform.transform.position).y - 
 			vert.transform.InverseTransformPoint (myScore.transform.position).y - 5 * myScore.GetComponent<RectTransform>().rect.size.y);
 	}
 
