@@ -39,11 +39,8 @@ public class WeightedProbability
 
     public void Restart() {
         //Distribute Probability Evenly
-        float accu = 0f;
-
         for (int i = 0; i < _prob.Length; i++) {
             _prob[i] = 1f / _prob.Length;
-            accu += _prob[i];
         }
     }
 
