@@ -77,8 +77,8 @@ public class Presenter : MonoBehaviour {
 		buttonBack.gameObject.SetActive (true);
 		buttonWin.gameObject.SetActive (true);
 		buttonWinRetry.gameObject.SetActive (true);
-		// Level was already incremented by PlayerController, so +2 gives the 1-based number of the
-		// following level.
+		// Level still holds the 0-based level just won, as PlayerController raises it after Win, so
+		// +2 gives the 1-based number of the following level.
 		buttonWin.GetComponentInChildren<Text> ().text = "Continue to level " + (PlayerPrefs.GetInt ("Level") + 2);
 
 		gameFinished = true;
